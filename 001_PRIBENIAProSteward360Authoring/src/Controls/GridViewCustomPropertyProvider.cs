@@ -3,7 +3,6 @@ using System.Windows;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Input;
 using Telerik.Windows.Persistence;
 using Telerik.Windows.Persistence.Services;
 using Telerik.Windows.Data;

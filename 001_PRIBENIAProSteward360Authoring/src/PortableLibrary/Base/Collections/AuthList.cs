@@ -41,6 +41,16 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
         {
             InitializeAuthList();
         }
+
+        public AuthList(int capacity) : base(new List<T>(capacity))
+        {
+            InitializeAuthList();
+        }
+
+        public AuthList(IEnumerable<T> collection) : base(new List<T>(collection))
+        {
+            InitializeAuthList();
+        }
         #endregion Constructors
 
         #region Properties
@@ -318,9 +328,9 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
 
         private void SortDescriptionCollectionChanged(object sender, AuthCollectionChangedEventArgs e)
         {
-            // The plain list only re-sorts on a reset or replacement; a derived list refilters on
+            // The plain list only re-sorts on a clear or replacement; a derived list refilters on
             // any other change, which also re-sorts.
-            if (e.ChangeType == ChangeType.Reset || (this.GetType() == typeof(AuthList<T>) && e.ChangeType == ChangeType.Replaced))
+            if (e.ChangeType == ChangeType.Cleared || (this.GetType() == typeof(AuthList<T>) && e.ChangeType == ChangeType.Replaced))
             {
                 this.SortItems(0, this.Count);
             }
