@@ -11,7 +11,7 @@ namespace PRIBENIA.ProSteward360.Authoring.Infrastructure.Collections
     /// Keeps a second list of every item next to the visible one, so FilterItems can rebuild from
     /// the full set. Change events are raised only while NotificationsEnabled is true.
     /// </summary>
-    public sealed class AuthObservableList<T> : AuthList<T>, IAuthObservableList where T : new()
+    public sealed class AuthObservableList<T> : AuthList<T>, IAuthObservableList, INotifyCollectionChanged where T : new()
     {
         /// <summary>
         /// Holds all items in insertion order, independent of what the base list currently shows.

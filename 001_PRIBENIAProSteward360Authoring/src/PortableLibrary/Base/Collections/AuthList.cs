@@ -18,7 +18,7 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
 
         private Func<T, bool> filterExpression;
         /// <summary>
-        /// Filled by ClearItems and SetItem while tracking is on; nothing here empties it.
+        /// Filled by ClearItems, RemoveItem and SetItem while tracking is on; nothing here empties it.
         /// </summary>
         protected List<T> deletedItems = new List<T>();
         /// <summary>
@@ -252,6 +252,14 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
 
         protected override void RemoveItem(int index)
         {
+            T oldItem = this[index];
+
+            base.RemoveItem(index);
+
+            if (this.trackDeletedItems)
+            {
+                this.deletedItems.Add(oldItem);
+            }
         }
 
         protected override void SetItem(int index, T item)

@@ -74,6 +74,19 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
             Type type = typeof(T);
 
             PropertyInfo property = type.GetProperty(sortDescription.PropertyName);
+            Type propertyType = property.PropertyType;
+
+            // Comparer<TProperty>.Default is reached through reflection, and each step is cached by
+            // the property's type.
+            if (!genericComparerCache.ContainsKey(propertyType))
+            {
+                Type comparerType = typeof(Comparer<>).MakeGenericType(propertyType);
+                genericComparerCache[propertyType] = comparerType;
+                defaultPropertyCache[propertyType] = comparerType.GetProperty("Default");
+                compareMethodCache[propertyType] = comparerType.GetMethod("Compare", new Type[] { propertyType, propertyType });
+            }
+            object comparer = defaultPropertyCache[propertyType].GetValue(null, null);
+            result = (int)compareMethodCache[propertyType].Invoke(comparer, new object[] { property.GetValue(x, null), property.GetValue(y, null) });
 
             // Descending flips the sign only after the nulls have been ordered, so nulls stay
             // first in both directions.
