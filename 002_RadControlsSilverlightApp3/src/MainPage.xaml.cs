@@ -3,8 +3,6 @@ namespace RadControlsSilverlightApp3
     using System;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Ink;
-    using System.Windows.Media.Animation;
 
     public partial class MainPage : UserControl
 	{
