@@ -51,7 +51,16 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
         /// </returns>
         public override FrameworkElement CreateCellEditElement(GridViewCell cell, object dataItem)
         {
-            return base.CreateCellEditElement(cell, dataItem);
+            var element = base.CreateCellEditElement(cell, dataItem);
+            if (element is CheckBox)
+            {
+                // Each toggle by the user runs CheckChangedCommand for the row's item.
+                (element as CheckBox).Click += (sender, e) =>
+                {
+                    if (CheckChangedCommand != null && CheckChangedCommand.CanExecute(dataItem)) CheckChangedCommand.Execute(dataItem);
+                };
+            }
+            return element;
         }
 
         /// <summary>

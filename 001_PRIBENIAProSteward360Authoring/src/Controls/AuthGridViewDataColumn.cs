@@ -70,6 +70,8 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
             if (element is TextBox)
             {
                 AddContextMenu(element, true);
+                // Each change the user makes in the editor runs DataChangedCommand for the row's item.
+                (element as TextBox).TextChanged += (sender, e) => ExecuteDataChangedCommand(dataItem);
             }
             else if (element is RadDatePicker)
             {
@@ -90,6 +92,7 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
                 {
                     AddContextMenu(datePicker, false);
                 }
+                datePicker.SelectionChanged += (sender, e) => ExecuteDataChangedCommand(dataItem);
             }
 
             if (MultiLineEditEnabled)
@@ -174,8 +177,49 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
             else return String.Empty;
         }
 
+        /// <summary>
+        /// Cut, Copy and Paste act through the Clipboard on the editor's text box: the TextBox
+        /// itself, or the date picker's RadWatermarkTextBox. The special characters are inserted at
+        /// the caret, replacing any selection.
+        /// </summary>
         private void AddContextMenu(FrameworkElement element, bool showSpecialCharacters)
         {
+            TextBox textBox = element as TextBox ?? element.FindChildByType<RadWatermarkTextBox>();
+            RadContextMenu contextMenu = new RadContextMenu();
+            contextMenu.Items.Add(CreateMenuItem("Cut", () => { Clipboard.SetText(textBox.SelectedText); textBox.SelectedText = String.Empty; }));
+            contextMenu.Items.Add(CreateMenuItem("Copy", () => Clipboard.SetText(textBox.SelectedText)));
+            contextMenu.Items.Add(CreateMenuItem("Paste", () => textBox.SelectedText = Clipboard.GetText()));
+            if (showSpecialCharacters)
+            {
+                foreach (string character in new[] { "°", "±", "µ", "≤", "≥" })
+                {
+                    contextMenu.Items.Add(CreateMenuItem(character, () => textBox.SelectedText = character));
+                }
+            }
+
+            // While the menu is open the editor loses focus, and the grid must not end the edit.
+            contextMenu.Opened += (sender, e) =>
+            {
+                currentActionOnLostFocus = DataControl.ActionOnLostFocus;
+                DataControl.ActionOnLostFocus = ActionOnLostFocus.None;
+            };
+            contextMenu.Closed += (sender, e) => DataControl.ActionOnLostFocus = currentActionOnLostFocus;
+            RadContextMenu.SetContextMenu(element, contextMenu);
+        }
+
+        private static RadMenuItem CreateMenuItem(string header, Action click)
+        {
+            RadMenuItem menuItem = new RadMenuItem { Header = header };
+            menuItem.Click += (sender, e) => click();
+            return menuItem;
+        }
+
+        private void ExecuteDataChangedCommand(object dataItem)
+        {
+            if (DataChangedCommand != null && DataChangedCommand.CanExecute(dataItem))
+            {
+                DataChangedCommand.Execute(dataItem);
+            }
         }
 
         private void MouseLeftButtonDownHandler(object sender, MouseButtonEventArgs e)
