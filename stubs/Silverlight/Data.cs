@@ -9,7 +9,6 @@ namespace System.Windows.Data
     public enum BindingMode
     {
         OneWay,
-        OneTime,
         TwoWay
     }
 

@@ -155,8 +155,6 @@ namespace System.Windows
 
         public string Name { get; set; }
 
-        public object Tag { get; set; }
-
         public DependencyObject Parent { get; internal set; }
 
         internal DependencyObject TemplatedParent { get; set; }
@@ -255,7 +253,7 @@ namespace System.Windows
 
         public static Application Current { get; private set; }
 
-        public ResourceDictionary Resources { get; set; }
+        public ResourceDictionary Resources { get; private set; }
 
         public UIElement RootVisual { get; set; }
 
@@ -275,11 +273,6 @@ namespace System.Windows
     public static class Clipboard
     {
         private static string text = string.Empty;
-
-        public static bool ContainsText()
-        {
-            return text.Length > 0;
-        }
 
         public static string GetText()
         {
