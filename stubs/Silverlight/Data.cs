@@ -78,10 +78,7 @@ namespace System.Windows.Data
 
         internal object Read()
         {
-            object value = Source;
-            string[] names = Names;
-            for (int i = 0; i < names.Length && value != null; i++)
-                value = value.GetType().GetProperty(names[i]).GetValue(value, null);
+            object value = Walk(Names.Length);
             if (value == null) return property.DefaultValue;
             return property.PropertyType == typeof(string) ? value.ToString() : value;
         }
@@ -91,10 +88,8 @@ namespace System.Windows.Data
         /// </summary>
         internal void Write(object value)
         {
-            object owner = Source;
             string[] names = Names;
-            for (int i = 0; i < names.Length - 1 && owner != null; i++)
-                owner = owner.GetType().GetProperty(names[i]).GetValue(owner, null);
+            object owner = Walk(names.Length - 1);
             if (owner == null) return;
             PropertyInfo sourceProperty = owner.GetType().GetProperty(names[names.Length - 1]);
             Type type = Nullable.GetUnderlyingType(sourceProperty.PropertyType) ?? sourceProperty.PropertyType;
@@ -108,6 +103,18 @@ namespace System.Windows.Data
                 return;
             }
             sourceProperty.SetValue(owner, value, null);
+        }
+
+        /// <summary>
+        /// The value reached from the source through the path's first count names.
+        /// </summary>
+        private object Walk(int count)
+        {
+            object value = Source;
+            string[] names = Names;
+            for (int i = 0; i < count && value != null; i++)
+                value = value.GetType().GetProperty(names[i]).GetValue(value, null);
+            return value;
         }
 
         private string[] Names

@@ -203,15 +203,21 @@ namespace System.Windows.Markup
 
         private static Type MemberType(object target, string name)
         {
-            FieldInfo field = target.GetType().GetField(name + "Property", Members);
-            return field != null ? ((DependencyProperty)field.GetValue(null)).PropertyType : target.GetType().GetProperty(name).PropertyType;
+            DependencyProperty property = FindProperty(target, name);
+            return property != null ? property.PropertyType : target.GetType().GetProperty(name).PropertyType;
         }
 
         private static void SetMember(object target, string name, object value)
         {
-            FieldInfo field = target.GetType().GetField(name + "Property", Members);
-            if (field != null && target is DependencyObject) ((DependencyObject)target).SetValue((DependencyProperty)field.GetValue(null), value);
+            DependencyProperty property = FindProperty(target, name);
+            if (property != null) ((DependencyObject)target).SetValue(property, value);
             else target.GetType().GetProperty(name).SetValue(target, value, null);
+        }
+
+        private static DependencyProperty FindProperty(object target, string name)
+        {
+            FieldInfo field = target is DependencyObject ? target.GetType().GetField(name + "Property", Members) : null;
+            return field != null ? (DependencyProperty)field.GetValue(null) : null;
         }
     }
 }
