@@ -222,6 +222,15 @@ namespace Tests
 
             target.FrozenColumnCount = 2;
             Assert.Equal(1, raised);
+
+            // A saved column that the grid no longer holds is skipped; the others still restore.
+            var shrunk = grid();
+            shrunk.Columns.RemoveAt(1);
+            foreach (var property in provider.GetCustomProperties())
+                provider.RestoreValue(property, shrunk, provider.ProvideValue(property, source));
+            Assert.Equal(1, Assert.Single(shrunk.Columns).DisplayIndex);
+            Assert.Empty(shrunk.GroupDescriptors);
+            Assert.Equal(1, shrunk.FrozenColumnCount);
         }
     }
 }

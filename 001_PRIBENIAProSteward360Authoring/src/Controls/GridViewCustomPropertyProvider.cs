@@ -114,8 +114,9 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
                     foreach (ColumnProxy columnProxy in columns)
                     {
                         // The indexer looks columns up by unique name, so a saved column that has
-                        // since been renamed or removed cannot be matched here.
+                        // since been renamed or removed cannot be matched here and is skipped.
                         column = radGrid.Columns[columnProxy.UniqueName];
+                        if (column == null) continue;
                         column.DisplayIndex = columnProxy.DisplayOrder;
                         column.Width = columnProxy.Width;
                     }
@@ -131,6 +132,7 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
                     foreach (GroupDescriptorProxy groupDescriptorProxy in groupDescriptors)
                     {
                         column = radGrid.Columns[groupDescriptorProxy.ColumnUniqueName];
+                        if (column == null) continue;
                         groupDescriptor = new ColumnGroupDescriptor();
                         groupDescriptor.Column = column;
                         groupDescriptor.SortDirection = groupDescriptorProxy.SortDirection;
