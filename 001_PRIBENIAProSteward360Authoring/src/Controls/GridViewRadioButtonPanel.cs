@@ -209,18 +209,17 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
         static private void OnGroupCodePropertyChanged(DependencyObject target, DependencyPropertyChangedEventArgs args)
         {
             GridViewRadioButtonPanel panel = target as GridViewRadioButtonPanel;
-            // Despite its name this is true when no code is selected.
-            bool hasSelectedCode = string.IsNullOrEmpty(panel.SelectedGroupCode);
+            bool noSelectedCode = string.IsNullOrEmpty(panel.SelectedGroupCode);
 
             // A new selection recomputes all three flags; one of them matches when the selected
             // code equals one of the group codes.
-            if (args.Property == GridViewRadioButtonPanel.SelectedGroupCodeProperty && !hasSelectedCode)
+            if (args.Property == GridViewRadioButtonPanel.SelectedGroupCodeProperty && !noSelectedCode)
             {
                 panel.FirstIsChecked = panel.FirstGroupCode == panel.SelectedGroupCode;
                 panel.SecondIsChecked = panel.SecondGroupCode == panel.SelectedGroupCode;
                 panel.ThirdIsChecked = panel.ThirdGroupCode == panel.SelectedGroupCode;
             }
-            else if (!hasSelectedCode)
+            else if (!noSelectedCode)
             {
                 // With a selection already made, a changed group code only recomputes its own
                 // button's flag.
