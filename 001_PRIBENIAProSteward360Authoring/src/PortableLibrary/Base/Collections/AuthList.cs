@@ -160,11 +160,11 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
 
         public void InsertRange(int index, T[] items)
         {
-            for (int index2 = 0; index2 < items.Length; index2++)
+            for (int offset = 0; offset < items.Length; offset++)
             {
                 // Items are placed at consecutive positions from index, so their order in the
                 // array is kept.
-                this.InsertItem(index + index2, items[index2]);
+                this.InsertItem(index + offset, items[offset]);
             }
         }
 
@@ -220,7 +220,7 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
 
             if (this.filterExpression != null && this.applyFilter)
             {
-                var itemsToFilter = new Collection<T>();
+                var itemsToKeep = new Collection<T>();
 
                 foreach (var item in array)
                 {
@@ -228,7 +228,7 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
                     // the hidden set.
                     if (this.filterExpression(item))
                     {
-                        itemsToFilter.Add(item);
+                        itemsToKeep.Add(item);
                     }
                     else
                     {
@@ -237,7 +237,7 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
                 }
 
                 // Only kept items are written back; the list is rebuilt from them in sorted order.
-                this.SortItems(itemsToFilter.ToArray(), 0, itemsToFilter.Count);
+                this.SortItems(itemsToKeep.ToArray(), 0, itemsToKeep.Count);
             }
             else
             {
