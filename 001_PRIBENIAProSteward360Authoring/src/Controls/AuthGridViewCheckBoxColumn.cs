@@ -73,8 +73,7 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
         /// </returns>
         public override FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
         {
-            var element = base.CreateCellElement(cell, dataItem);
-            return element;
+            return base.CreateCellElement(cell, dataItem);
         }
 
         /// <summary>

@@ -146,9 +146,7 @@ namespace PRIBENIA.ProSteward360.Authoring.Controls
                 }
             }
 
-            var element = base.CreateCellElement(cell, dataItem);
-
-            return element;
+            return base.CreateCellElement(cell, dataItem);
         }
 
         protected override void OnPropertyChanged(System.ComponentModel.PropertyChangedEventArgs args)

@@ -71,9 +71,7 @@ namespace PRIBENIA.ProSteward360.Authoring.PortableLibrary.Base.Collections
                 return 1;
 
             var result = 0;
-            Type type = typeof(T);
-
-            PropertyInfo property = type.GetProperty(sortDescription.PropertyName);
+            PropertyInfo property = typeof(T).GetProperty(sortDescription.PropertyName);
             Type propertyType = property.PropertyType;
 
             // Comparer<TProperty>.Default is reached through reflection, and each step is cached by
